@@ -98,8 +98,8 @@ public class MainMenuButtons : MonoBehaviour
     
     public void MusicONBtn()
     {
-        // The flag is true when MusicON is shown, and GameManager reads true as muted.
-        Audio = true;
+        // GameManager reads true as muted, so music on clears the flag.
+        Audio = false;
 
         MusicOFF.SetActive(false);
         MusicON.SetActive(true);
@@ -107,7 +107,7 @@ public class MainMenuButtons : MonoBehaviour
 
     public void MusicOffBtn()
     {
-        Audio = false;
+        Audio = true;
 
         MusicON.SetActive(false);
         MusicOFF.SetActive(true);

@@ -262,6 +262,23 @@ public class JobTests
     }
 
     [Fact]
+    public void MusicButtonsSwapAndMuteOrPlayTheMusic()
+    {
+        Run(1);
+        var music = Find("GameManager").GetComponent<AudioSource>();
+        Assert.False(music.mute);
+        Click("SettingsButton");
+        Click("MusicON");
+        Run(1);
+        Assert.True(music.mute);
+        Assert.Null(Find("MusicON"));
+        Click("MusicOFF");
+        Run(1);
+        Assert.False(music.mute);
+        Assert.Null(Find("MusicOFF"));
+    }
+
+    [Fact]
     public void ResetAllForgetsEverySavedValue()
     {
         Run(1);
