@@ -38,6 +38,7 @@ public static class Scenes
 
         gameManager.Shop = menu.GoToShop = Panel("Shop", canvas, menu);
         menu.ShopContent = Make("ShopContent", menu.GoToShop);
+        menu.ShopContent.SetActive(false);
         gameManager.Settings = menu.GoToSettings = Panel("Settings", canvas, menu);
         menu.MusicON = Button("MusicON", menu.GoToSettings, menu.MusicOffBtn);
         menu.MusicOFF = Button("MusicOFF", menu.GoToSettings, menu.MusicONBtn);
