@@ -19,8 +19,8 @@ public class NextLevelPortal : MonoBehaviour
     {
         if (menu == null)
         {
-            // Retries each frame until an active object named "Menu" exists.
-            menu = GameObject.Find("Menu");
+            // A hidden menu (as during play) is not found by name, so it is taken from its manager.
+            menu = FindObjectOfType<MainMenuButtons>().Menu;
         }
     }
 
@@ -28,7 +28,6 @@ public class NextLevelPortal : MonoBehaviour
         //if it's the player, go to the next scene.
         if (other.gameObject.tag == "Player")
         {
-            // Throws if the menu was never found before the ball reached the portal.
             menu.SetActive(true);
 
             GMScript.SaveCurrentScore();

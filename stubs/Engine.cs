@@ -166,6 +166,11 @@ namespace UnityEngine
             return clone;
         }
 
+        public static T FindObjectOfType<T>() where T : Component
+        {
+            return FindObjectsOfType<T>().FirstOrDefault();
+        }
+
         public static T[] FindObjectsOfType<T>() where T : Component
         {
             return Engine.objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).ToArray();

@@ -188,6 +188,10 @@ public class JobTests
         Assert.True(banked > 15);
         Run(3);
         Assert.Equal(banked.ToString(), Text("Score"));
+        Click("LevelSelectButton");
+        Run(1);
+        Click("Level2");
+        RunUntil(() => Scene == 3);
     }
 
     [Fact]
