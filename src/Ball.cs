@@ -32,9 +32,9 @@ public class Ball : MonoBehaviour
     {
         // Bit 9 set then inverted gives a mask of every layer except layer 9, so objects on that
         // layer never count as ground.
-        int ingoreLayer = 1 << 9;
-        ingoreLayer = ~ingoreLayer;
-        return Physics.Raycast(transform.position, -Vector3.up, distToGround + maxDistance, ingoreLayer);
+        int ignoreLayer = 1 << 9;
+        ignoreLayer = ~ignoreLayer;
+        return Physics.Raycast(transform.position, -Vector3.up, distToGround + maxDistance, ignoreLayer);
     }
 
     void FixedUpdate()

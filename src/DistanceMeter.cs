@@ -37,7 +37,7 @@ public class DistanceMeter : MonoBehaviour
         float currentDistance = transform.position.y - point.transform.position.y;
 
         //Scale the values represented in the slider according to how far away the destroyer is from the ball
-        float remapedDistance = Mathf.InverseLerp(Maxdist,0,currentDistance);
-        progress.value = remapedDistance;
+        float remappedDistance = Mathf.InverseLerp(Maxdist,0,currentDistance);
+        progress.value = remappedDistance;
     }
 }
