@@ -16,8 +16,6 @@ public class GameCanvas : MonoBehaviour
         // Rewritten every frame; a build index of 3 shows 3 as the current level and 4 as the
         // next.
         CurrentLevel.text = SceneManager.GetActiveScene().buildIndex.ToString();
-        int val = SceneManager.GetActiveScene().buildIndex;
-        val++;
-        NextLevel.text = val.ToString();
+        NextLevel.text = (SceneManager.GetActiveScene().buildIndex + 1).ToString();
     }
 }
