@@ -37,8 +37,8 @@ public class GameManager : MonoBehaviour
     public Text ScoreText;
 
     //References to Scripts
-    static GameObject ScoreSystem;
-    static MainMenuButtons RefScript;
+    static GameObject ScoreSystemObject;
+    static MainMenuButtons MainMenuScript;
     static ScoreSystem ScoreSystemScript;
 
     //admob
@@ -95,7 +95,7 @@ public class GameManager : MonoBehaviour
 
         //Grabbing reference to Menu UI and Scripts
         canvas = GameObject.Find("Canvas");
-        RefScript = canvas.GetComponent<MainMenuButtons>();
+        MainMenuScript = canvas.GetComponent<MainMenuButtons>();
 
         // Any sensitivity set before this is reset to the 0.4 default on every Awake.
         Sensitivity = 0.4f;
@@ -114,15 +114,15 @@ public class GameManager : MonoBehaviour
     void Update()
     {
         //Score
-        if (ScoreSystem == null)
+        if (ScoreSystemObject == null)
         {
-            ScoreSystem = GameObject.Find("ScoreSystem");
+            ScoreSystemObject = GameObject.Find("ScoreSystem");
         }
         else if (ScoreSystemScript == null)
         {
-            ScoreSystemScript = ScoreSystem.GetComponent<ScoreSystem>();
+            ScoreSystemScript = ScoreSystemObject.GetComponent<ScoreSystem>();
         }
-        else if(ScoreSystemScript != null && ScoreSystem != null){
+        else if(ScoreSystemScript != null && ScoreSystemObject != null){
             // The total is the banked score from earlier levels plus the live score of this level.
             TotalScore = PreviewsScore + ScoreSystemScript.CurrentScore;
             ScoreText.text = TotalScore.ToString();
@@ -144,11 +144,11 @@ public class GameManager : MonoBehaviour
 
 
         //Mute Logic
-        if (RefScript.Audio == true)
+        if (MainMenuScript.Audio == true)
         {
             this.gameObject.GetComponent<AudioSource>().mute = true;
         }
-        else if (RefScript.Audio == false)
+        else if (MainMenuScript.Audio == false)
         {
             this.gameObject.GetComponent<AudioSource>().mute = false;
         }
